@@ -7,7 +7,6 @@ using Rentetor.MetalSlug.Characters;
 using Rentetor.MetalSlug.TacticMap;
 using Rentetor.Tools;
 using Rentetor.Tools.Audio;
-using Rentetor.Tools.DesignPatterns;
 using Rentetor.Tools.GUI;
 using Rentetor.Tools.Inputs;
 using UnityEngine;

@@ -6,7 +6,6 @@ using Rentetor.MetalSlug.Characters;
 using Rentetor.MetalSlug.LevelBuilding;
 using Rentetor.MetalSlug.Pathfinding;
 using Rentetor.MetalSlug.TacticMap;
-using Rentetor.MetalSlug.TacticMap.Managers;
 using Rentetor.Tools;
 using Rentetor.Tools.GUI;
 using UnityEngine;

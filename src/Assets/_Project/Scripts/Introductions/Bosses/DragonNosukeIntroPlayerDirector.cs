@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Rentetor.Extensions;
 using Rentetor.MetalSlug.Bosses.DragonNosuke;
 using Rentetor.MetalSlug.Characters;
 using Rentetor.MetalSlug.LevelBuilding;

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using Rentetor.Extensions;
 using Rentetor.Helpers.Coroutines;
 using Rentetor.MetalSlug.Bosses.JupiterKing;
 using Rentetor.MetalSlug.Characters;
-using Rentetor.MetalSlug.Introductions.Managers;
 using Rentetor.MetalSlug.LevelBuilding;
 using Rentetor.MetalSlug.Missions;
 using Rentetor.MetalSlug.Pathfinding;

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Rentetor.Tools.Audio
+{
+    public class AudioEvent : ScriptableObject
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Rentetor.Tools.Audio;
+
+namespace Rentetor.MetalSlug.Bosses
+{
+    public class BossAudioProvider : AudioEventProvider
+    {
+    }
+}

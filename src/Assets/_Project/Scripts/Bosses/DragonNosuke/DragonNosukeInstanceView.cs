@@ -1,0 +1,8 @@
+using Rentetor.MetalSlug.Characters;
+
+namespace Rentetor.MetalSlug.Bosses.DragonNosuke
+{
+    public class DragonNosukeInstanceView : BossInstanceView
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Rentetor.MetalSlug.Characters
+{
+    public class WeaponSheet : ScriptableObject
+    {
+    }
+}

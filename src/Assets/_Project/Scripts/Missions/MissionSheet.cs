@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Rentetor.MetalSlug.Missions
+{
+    public class MissionSheet : ScriptableObject
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Rentetor.MetalSlug.Pathfinding
+{
+    public enum EDirection
+    {
+        Left,
+        Right,
+    }
+}

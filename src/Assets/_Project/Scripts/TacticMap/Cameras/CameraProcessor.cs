@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Rentetor.MetalSlug.TacticMap.Cameras
+{
+    public class CameraProcessor : MonoBehaviour
+    {
+    }
+}
