@@ -7,8 +7,8 @@ namespace Rentetor.Tools
 {
     public static class Extensions
     {
-        public static bool IsNull(this object obj) => obj == null;
-        public static bool IsNotNull(this object obj) => obj != null;
+        public static bool IsNull(this object obj) => obj == null || obj.Equals(null);
+        public static bool IsNotNull(this object obj) => obj.IsNull() is false;
 
         public static T SafeGet<T>(this IList<T> list, int index) => list.TryGet(index, out var item) ? item : default;
 

@@ -15,7 +15,7 @@ namespace Rentetor.Helpers.Coroutines
 
         public static WaitForRentetorCoroutine StartCoroutine(this IEnumerator routine)
         {
-            _runner ??= new GameObject(nameof(CoroutineHelper)).AddComponent<Runner>();
+            if (_runner == null) _runner = new GameObject(nameof(CoroutineHelper)).AddComponent<Runner>();
             return routine == null ? null : new WaitForRentetorCoroutine(_runner, routine);
         }
 
