@@ -27,10 +27,10 @@ namespace Rentetor.MetalSlug.Introductions
     public abstract class IntroPlayerDirector<T> : IntroPlayerDirector
         where T : BossInstance
     {
-        [field: SerializeField] private float _delayBeforeBlackScreenFadeOut = .1f;
-        [field: SerializeField] private float _timeBeforeTimelineEndToInitializeGameplayUnits = .1f;
-        [field: SerializeField] private bool _mimicPlayerUnits = true;
-        [field: SerializeField] private int _cameraProcessorBugFramesSkip = 10;
+        [SerializeField] private float _delayBeforeBlackScreenFadeOut = .1f;
+        [SerializeField] private float _timeBeforeTimelineEndToInitializeGameplayUnits = .1f;
+        [SerializeField] private bool _mimicPlayerUnits = true;
+        [SerializeField] private int _cameraProcessorBugFramesSkip = 10;
 
         [SerializeField] private MissionSheetReference _selectedMission;
         [SerializeField] private MissionSheet _bossMission;
