@@ -49,9 +49,9 @@ namespace Rentetor.MetalSlug.Introductions
 
             if (_introsRef.TryGetValue(_selectedMission.Object, out AssetReferenceGameObject introduction))
             {
-                var asyncOperatonHandle = introduction.InstantiateAsync(_introParent, false);
-                yield return asyncOperatonHandle;
-                var introductionGo = asyncOperatonHandle.Result;
+                var asyncOperationHandle = introduction.InstantiateAsync(_introParent, false);
+                yield return asyncOperationHandle;
+                var introductionGo = asyncOperationHandle.Result;
 
                 CurrentIntro = introductionGo.GetComponent<IntroPlayerDirector>();
 
