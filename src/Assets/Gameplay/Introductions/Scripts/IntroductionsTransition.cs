@@ -31,7 +31,8 @@ namespace Rentetor.MetalSlug.Introductions
         [SerializeField] private AudioPlayer _audioPlayer;
         [SerializeField] private AudioEventProvider _music;
 
-        private Action<InputAction> _onSkipCallback; private Action<InputAction> _onSkip
+        private Action<InputAction> _onSkipCallback;
+        private Action<InputAction> _onSkip
         {
             get
             {
