@@ -37,12 +37,9 @@ namespace Rentetor.MetalSlug.Introductions
 
                 _car.Sort(sheets);
 
-                var unit2 = sheets.SafeGet(0);
-                var unit3 = sheets.SafeGet(1);
-
                 units.Add(selected);
-                units.Add(unit2);
-                units.Add(unit3);
+                units.Add(sheets.SafeGet(0));
+                units.Add(sheets.SafeGet(1));
             }
         }
 
